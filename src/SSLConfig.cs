@@ -81,8 +81,8 @@ namespace can2bpn
                     foreach (string each_line in ssl_file)
                     {
                         int temp = each_line.IndexOf(CAN);
-                        // A match at index zero is not replaced, only matches later in the line.
-                        if (temp > 0)
+                        // A match anywhere in the line, the start included, is replaced.
+                        if (temp >= 0)
                         {
                             // Replaces every occurrence of the old number on the line, not only
                             // the port entry.
@@ -143,9 +143,8 @@ namespace can2bpn
                 foreach (string each_line in ssl_file)
                 {
                     int temp = each_line.IndexOf(ssl_file_token);
-                    // A token at index zero is skipped, matching how SaveFile treats position
-                    // zero.
-                    if (temp > 0)
+                    // A token anywhere in the line, the start included, is taken.
+                    if (temp >= 0)
                     {
                         int start_index = temp + ssl_file_token.Length;
                         char[] tmpCanNumber = new char[255];

@@ -78,6 +78,7 @@ namespace can2bpn.Tests
         }
 
         [Theory]
+        [InlineData("<Setup>\n<MeterComPort>7-1234567</MeterComPort>\n</Setup>\n", "1234567")]
         [InlineData("<Setup>\n  <MeterComPort>1234567</MeterComPort>\n</Setup>\n", "1234567")]
         public void GetCanNumberFromFileFindsTheCan(string setup, string can)
         {
