@@ -14,7 +14,7 @@ namespace can2bpn
         private string ssl_file_token = @"<MeterComPort>";
         private ArrayList ssl_file;
         private bool ssl_file_flag;
-        private string sll_file_can;
+        private string ssl_file_can;
         
         // Define the event handlres.
         public event EventHandler<CustomEventArgs> SSLConfigStatus;
@@ -159,12 +159,12 @@ namespace can2bpn
                             start_index++;
                         }
                         
-                        sll_file_can = new string(tmpCanNumber);
-                        sll_file_can = sll_file_can.Trim('\0'); // Remove the unused characters of the buffer
+                        ssl_file_can = new string(tmpCanNumber);
+                        ssl_file_can = ssl_file_can.Trim('\0'); // Remove the unused characters of the buffer
 
                         // Keeps the text after the last hyphen, so "12-34567" gives "34567"; with
                         // no hyphen the whole value is kept.
-                        can = sll_file_can.Substring(sll_file_can.LastIndexOf('-') + 1);
+                        can = ssl_file_can.Substring(ssl_file_can.LastIndexOf('-') + 1);
 
                         OnSSLConfigStatus(new CustomEventArgs("CAN Number Found"));
 
