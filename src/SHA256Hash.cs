@@ -37,10 +37,10 @@ namespace can2bpn
                     fileStream = File.OpenRead(filePath);
 
                     fileStream.Position = 0;
-                    byte[] hasHValue = SHA256.ComputeHash(fileStream);
+                    byte[] hashValue = SHA256.ComputeHash(fileStream);
                     var stringBuilder = new System.Text.StringBuilder();
 
-                    foreach (byte b in hasHValue)
+                    foreach (byte b in hashValue)
                     {
                         // Two lowercase hex digits per byte, so 32 bytes give a 64 character
                         // string.
